@@ -1,0 +1,11 @@
+/// <summary>
+/// Explicit values keep saved inspector choices stable if members are reordered.
+/// </summary>
+[System.Serializable]
+public enum MovementTransferOnJump
+{
+	None = 0,
+	InitTransfer = 1,
+	PermaTransfer = 2,
+	PermaLocked = 3,
+}

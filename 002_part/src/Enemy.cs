@@ -1,6 +1,16 @@
 using UnityEngine;
 using System.Collections;
 
+public enum EnemyState
+{
+	Spwan,
+	Idle,
+	Attack,
+	Freezed,
+	Died,
+	WaitForRevive
+}
+
 [RequireComponent(typeof(Rigidbody2D))]
 public class Enemy : MonoBehaviour
 {

@@ -68,7 +68,7 @@ public class EnemyManager : MonoBehaviour
 			allEnemies = new List<GameObject>();
 		}
 		
-		if(GameData._gameMode == GameMode.Competative)
+		if(GameData._gameMode == GameMode.Level)
 		{
 			enemyToBeCreated = GameData.enemiesForLevel.SmallEnemy+
 				GameData.enemiesForLevel.MidEnemy+GameData.enemiesForLevel.LargeEnemy; 
@@ -100,7 +100,7 @@ public class EnemyManager : MonoBehaviour
 				
 				totalEnemyCreated = 0;
 				Vector2 pos = new Vector3(10,5);
-				if(GameData._gameMode == GameMode.Competative)
+				if(GameData._gameMode == GameMode.Level)
 				{
 					// With 2 small, 1 mid, 1 large, i = 1..2 loads small, i = 3 mid, i = 4 large.
 					for(int i = 1; i <= enemyToBeCreated;++i)
@@ -237,7 +237,7 @@ public class EnemyManager : MonoBehaviour
 						return;
 					}
 					
-					if(GameData._gameMode == GameMode.Competative)
+					if(GameData._gameMode == GameMode.Level)
 					{
 						Vector2 pos = new Vector2(UnityEngine.Random.Range(-xRange,xRange),UnityEngine.Random.Range(-yRange,yRange));
 						

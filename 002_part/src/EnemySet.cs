@@ -1,5 +1,12 @@
 using UnityEngine;
 
+public enum EnemyTypes
+{
+	One,
+	Two,
+	Three
+}
+
 /// <summary>
 /// Read-only enemy counts for a level. The total is stored as passed and is not derived from the
 /// three counts.

@@ -296,9 +296,9 @@ public class GameController : MonoBehaviour
 
 					if (GameData.currentLevelPlayed == 50 && !Main.Instance.questChecker.ACHIV_LEVEL_50)
 					{
-						PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_LEVEL_50", true);
+						PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_LEVEL_50", true);
 						Main.Instance.questChecker.UpdateQuestStatus();
-						Main.Instance.PostAchievement("ACHIEVEMENT_ID_LEVEL_50");
+						Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_LEVEL_50");
 					}
 					
 					Main.Instance.PostScoreToLeaderBoardLevelClear(GameData.currentLevelPlayed);
@@ -336,74 +336,74 @@ public class GameController : MonoBehaviour
 		if (GameData.enemiesBumped >= 500
 			&& !Main.Instance.questChecker.ACHIV_BUMPED_500)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_BUMPED_500", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_BUMPED_500", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_BUMPED_500");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_BUMPED_500");
 		}
 		else if (GameData.enemiesBumped >= 300
 			&& !Main.Instance.questChecker.ACHIV_BUMPED_300)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_BUMPED_300", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_BUMPED_300", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_BUMPED_300");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_BUMPED_300");
 		}
 		else if (GameData.enemiesBumped >= 100
 			&& !Main.Instance.questChecker.ACHIV_BUMPED_100)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_BUMPED_100", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_BUMPED_100", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_BUMPED_100");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_BUMPED_100");
 		}
 		else if (GameData.enemiesBumped >= 50
 			&& !Main.Instance.questChecker.ACHIV_BUMPED_50)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_BUMPED_50", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_BUMPED_50", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_BUMPED_50");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_BUMPED_50");
 		}
 		else if (GameData.enemiesBumped >= 10
 			&& !Main.Instance.questChecker.ACHIV_BUMPED_10)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_BUMPED_10", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_BUMPED_10", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_BUMPED_10");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_BUMPED_10");
 		}
 
 		PreviewLabs.PlayerPrefs.SetInt("ReviveCnt", GameData.reviveCount);
 		if(GameData.reviveCount >=150
 			&& !Main.Instance.questChecker.ACHIV_REVIVE_150)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_REVIVE_150", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_REVIVE_150", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_REVIVE_150");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_REVIVE_150");
 		}
 		else if (GameData.reviveCount >= 100
 			&& !Main.Instance.questChecker.ACHIV_REVIVE_100)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_REVIVE_100", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_REVIVE_100", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_REVIVE_100");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_REVIVE_100");
 		}
 		else if (GameData.reviveCount >= 70
 			&& !Main.Instance.questChecker.ACHIV_REVIVE_70)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_REVIVE_70", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_REVIVE_70", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_REVIVE_70");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_REVIVE_70");
 		}
 		else if (GameData.reviveCount >= 30
 			&& !Main.Instance.questChecker.ACHIV_REVIVE_30)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_REVIVE_30", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_REVIVE_30", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_REVIVE_30");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_REVIVE_30");
 		}
 		else if (GameData.reviveCount >= 10
 			&& !Main.Instance.questChecker.ACHIV_REVIVE_10)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_REVIVE_10", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_REVIVE_10", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_REVIVE_10");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_REVIVE_10");
 		}
 
 		if (Player.gameWon)
@@ -510,37 +510,37 @@ public class GameController : MonoBehaviour
 		if(GameData.coinsLifeTime >= 10000
 			&& !Main.Instance.questChecker.ACHIV_COINS_10K)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_COINS_10K", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_COINS_10K", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_COINS_10K");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_COINS_10K");
 		}
 		if (GameData.coinsLifeTime >= 5000
 			&& !Main.Instance.questChecker.ACHIV_COINS_3K)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_COINS_3K", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_COINS_3K", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_COINS_3K");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_COINS_3K");
 		}
 		else if (GameData.coinsLifeTime >= 1000
 			&& !Main.Instance.questChecker.ACHIV_COINS_1K)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_COINS_1K", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_COINS_1K", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_COINS_1K");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_COINS_1K");
 		}
 		else if (GameData.coinsLifeTime >= 500
 			&& !Main.Instance.questChecker.ACHIV_COINS_500)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_COINS_500", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_COINS_500", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_COINS_500");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_COINS_500");
 		}
 		else if (GameData.coinsLifeTime >= 100
 			&& !Main.Instance.questChecker.ACHIV_COINS_100)
 		{
-			PreviewLabs.PlayerPrefs.SetBool("ACHIEVEMENT_ID_COINS_100", true);
+			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_COINS_100", true);
 			Main.Instance.questChecker.UpdateQuestStatus();
-			Main.Instance.PostAchievement("ACHIEVEMENT_ID_COINS_100");
+			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_COINS_100");
 		}
 	}
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataSaver;
 
 public enum GameScene
 {

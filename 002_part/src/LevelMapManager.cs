@@ -250,7 +250,7 @@ public class LevelMapManager : MonoBehaviour
 			GameData.themeID = 5;
 		}
 
-		GameData._gameMode = GameMode.Levels;
+		GameData._gameMode = GameMode.Level;
         GameData.sceneID = "L_"+GameData.themeID;
         
         Application.LoadLevelAsync(GameData.sceneID);

@@ -15,7 +15,7 @@ public class LosePanel : MonoBehaviour
 
     void Start()
     {
-        if (GameData._gameMode == GameMode.Levels)
+        if (GameData._gameMode == GameMode.Level)
         {
             failedText.gameObject.SetActive(true);
             endlessInfo.SetActive(false);

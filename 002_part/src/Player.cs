@@ -3,6 +3,25 @@ using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
+// Dead comes first: m_eCurrentState starts at the zero member, and SetState ignores the current
+// state, so the first GameStart must find a state other than Init.
+public enum PlayerState
+{
+    Dead,
+    Init,
+    Idle,
+    Move,
+    WaitForRevive,
+    Revived
+}
+
+public enum PowerLevel
+{
+    Low,
+    Medium,
+    High
+}
+
 [RequireComponent(typeof(Rigidbody2D))]
 public class Player : MonoBehaviour
 {

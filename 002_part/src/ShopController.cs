@@ -366,13 +366,13 @@ public class ShopController : MonoBehaviour {
 			PreviewLabs.PlayerPrefs.SetInt ("HeroCnt", GameData.characterCount);
 			// Only an exact count fires each achievement, so each can trigger once per crossing.
 			if(GameData.characterCount == 5 && !Main.Instance.questChecker.ACHIV_UNLOCK_5){
-				PreviewLabs.PlayerPrefs.SetBool ("CgkIwLCqgIUdEAIQFQ", true);
+				PreviewLabs.PlayerPrefs.SetBool ("YOUR_ACHIEVEMENT_ID_UNLOCK_5", true);
 				Main.Instance.questChecker.UpdateQuestStatus();
-				Main.Instance.PostAchievement("CgkIwLCqgIUdEAIQFQ");
+				Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_UNLOCK_5");
 			}else if(GameData.characterCount == 9 && !Main.Instance.questChecker.ACHIV_UNLOCK_ALL){
-				PreviewLabs.PlayerPrefs.SetBool ("CgkIwLCqgIUdEAIQFg", true);
+				PreviewLabs.PlayerPrefs.SetBool ("YOUR_ACHIEVEMENT_ID_UNLOCK_ALL", true);
 				Main.Instance.questChecker.UpdateQuestStatus();
-				Main.Instance.PostAchievement("CgkIwLCqgIUdEAIQFg");
+				Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_UNLOCK_ALL");
 			}
 			// Writes the spent coins, the unlock flag and the count together.
 			PreviewLabs.PlayerPrefs.Flush();
@@ -412,13 +412,13 @@ public class ShopController : MonoBehaviour {
 			GameData.characterCount++;
 			PreviewLabs.PlayerPrefs.SetInt ("HeroCnt", GameData.characterCount);
 			if(GameData.characterCount == 5 && !Main.Instance.questChecker.ACHIV_UNLOCK_5){
-				PreviewLabs.PlayerPrefs.SetBool ("CgkIwLCqgIUdEAIQFQ", true);
+				PreviewLabs.PlayerPrefs.SetBool ("YOUR_ACHIEVEMENT_ID_UNLOCK_5", true);
 				Main.Instance.questChecker.UpdateQuestStatus();
-				Main.Instance.PostAchievement("CgkIwLCqgIUdEAIQFQ");
+				Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_UNLOCK_5");
 			}else if(GameData.characterCount == 9 && !Main.Instance.questChecker.ACHIV_UNLOCK_ALL){
-				PreviewLabs.PlayerPrefs.SetBool ("CgkIwLCqgIUdEAIQFg", true);
+				PreviewLabs.PlayerPrefs.SetBool ("YOUR_ACHIEVEMENT_ID_UNLOCK_ALL", true);
 				Main.Instance.questChecker.UpdateQuestStatus();
-				Main.Instance.PostAchievement("CgkIwLCqgIUdEAIQFg");
+				Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_UNLOCK_ALL");
 			}
 			PreviewLabs.PlayerPrefs.Flush();
 		}

@@ -9,7 +9,7 @@ public class StartInfoPanel : MonoBehaviour {
 	public TextMeshProUGUI timeText;
 
 	void Start () {
-		if (GameData._gameMode == GameMode.RegularGame) {
+		if (GameData._gameMode == GameMode.Level) {
 			// Star count comes from saved map progress. A value outside 0 to 3 shows no star
 			// object.
 			int starCnt = Assets.Plugins.SmartLevelsMap.Scripts.LevelsMap._mapProgressManager.LoadLevelStarsCount (GameData.currentLevelPlayed);

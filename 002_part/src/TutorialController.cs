@@ -63,6 +63,7 @@ public class TutorialController : MonoBehaviour {
 			StartCoroutine (StartTutorialPlay ());
 			break;
 		case 5:
+			GameData.isTutorialOn = false;
 			GameData.isTutorialDone = true;
 			// The "Help" flag marks the tutorial seen, so it isn't shown again.
 			PreviewLabs.PlayerPrefs.SetBool ("Help", true);
@@ -94,6 +95,7 @@ public class TutorialController : MonoBehaviour {
 	}
 
 	public void SkipHelp() {
+		GameData.isTutorialOn = false;
 		GameData.isTutorialDone = true;
 		PreviewLabs.PlayerPrefs.SetBool ("Help", true);
 		PreviewLabs.PlayerPrefs.Flush ();

@@ -17,9 +17,11 @@ public class WallManager : MonoBehaviour {
 	private List<Vector3> rightPositions;
 
 	void OnEnable() {
+		GameEventManager.GameRevived += InitWalls;
 	}
 
 	void OnDisable() {
+		GameEventManager.GameRevived -= InitWalls;
 	}
 	void Start () {
 		topPositions = new List<Vector3> ();

@@ -22,7 +22,7 @@ public class WinPanel : MonoBehaviour {
 
 	void Start(){
 		//---Update stars---
-		if( GameData._gameMode == GameMode.GM_CLASSIC ){			
+		if( GameData._gameMode == GameMode.Level ){			
 			int starsCount = Assets.Plugins.SmartLevelsMap.Scripts.LevelsMap._mapProgressManager.LoadLevelStarsCount(GameData.currentLevelPlayed);
 			// Exactly one star object is shown for a count of 0 to 3; any other count hides all
 			// four.

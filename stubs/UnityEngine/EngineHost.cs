@@ -45,6 +45,7 @@ namespace UnityEngine
 		public static string SceneName { get; private set; }
 		public static int SceneIndex { get; private set; }
 		public static float Time { get; private set; }
+		public static int SceneLoads { get; private set; }
 
 		// ---- Host hooks
 
@@ -156,6 +157,7 @@ namespace UnityEngine
 			objects.RemoveAll(o => o.destroyed);
 			SceneIndex = index;
 			SceneName = scenes[index].name;
+			SceneLoads++;
 			Build(scenes[index].build);
 		}
 

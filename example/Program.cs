@@ -117,7 +117,13 @@ public static class Host
 		StringBuilder screen = new StringBuilder();
 		screen.AppendLine("scene: " + Application.loadedLevelName);
 		var active = EngineHost.Objects.Where(o => o.activeInHierarchy).ToList();
-		screen.AppendLine("panels: " + string.Join(", ", active.Where(o => o.name.EndsWith("Panel")).Select(o => o.name)));
+		// Every UI object that shows without a text: panels, buttons, marks and images with their sprite.
+		var shown = active.Where(o => o.transform is RectTransform && o.GetComponent<TextMeshProUGUI>() == null).Select(o =>
+		{
+			UnityEngine.UI.Image image = o.GetComponent<UnityEngine.UI.Image>();
+			return image != null && image.sprite != null ? o.name + "[" + image.sprite.name + "]" : o.name;
+		});
+		screen.AppendLine("shown: " + string.Join(", ", shown));
 		foreach (GameObject go in active)
 		{
 			TextMeshProUGUI text = go.GetComponent<TextMeshProUGUI>();

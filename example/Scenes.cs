@@ -371,7 +371,7 @@ public static class Scenes
 		enemies.midEnemy = Load<GameObject>("Prefabs/Enemies/Enemy_Mid");
 		enemies.largeEnemy = Load<GameObject>("Prefabs/Enemies/Enemy_Large");
 
-		GameObject root = Panel("GameController", null);
+		GameObject root = Node("GameController", null);
 		GameController g = root.AddComponent<GameController>();
 		g.audioSource = root.AddComponent<AudioSource>();
 		g.endlessMusic = new AudioClip { name = "EndlessMusic" };

@@ -232,7 +232,15 @@ namespace UnityEngine
 						if (m.Name != methodName || m.GetParameters().Length > 1)
 							continue;
 						received = true;
-						m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { value } : null);
+						try
+						{
+							m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { value } : null);
+						}
+						catch (TargetInvocationException e)
+						{
+							// As in Unity, the receiver's exception is logged and the sender goes on.
+							Debug.Log("Exception in " + c.GetType().Name + "." + methodName + ": " + e.InnerException);
+						}
 					}
 				}
 			}

@@ -121,6 +121,8 @@ public static class Host
 		var shown = active.Where(o => o.transform is RectTransform && o.GetComponent<TextMeshProUGUI>() == null).Select(o =>
 		{
 			UnityEngine.UI.Image image = o.GetComponent<UnityEngine.UI.Image>();
+			if (image != null && image.fillAmount < 1f)
+				return o.name + "[" + Math.Round(image.fillAmount * 100) + "%]";
 			return image != null && image.sprite != null ? o.name + "[" + image.sprite.name + "]" : o.name;
 		});
 		screen.AppendLine("shown: " + string.Join(", ", shown));

@@ -280,4 +280,180 @@ public class JobTests
 		Assert.Contains("OpenURL market://details?id=APP_ID", Play.Log);
 		Assert.True(PreviewLabs.PlayerPrefs.GetBool("UniRate.Rated", false));
 	}
+
+	[Fact]
+	public void Shop_CarouselLikeBuySelectPlayBoostersCoinShopTabsShareHome()
+	{
+		string folder = Play.NewFolder();
+		Play.Saved(folder, "Coins\tint\t400");
+		Play.Start(folder: folder);
+		string shop = Play.Click("Main.Shop");
+		Assert.Contains("HeroName: BUMPY", shop);
+		Assert.Contains("PlayButtonText: PLAY", shop);
+		Play.Do("drag -280");
+		string dippy = Play.Wait(0.5f);
+		Assert.Contains("HeroName: DIPPY", dippy);
+		Assert.Contains("LikeButton", dippy);
+		Assert.Equal(-300f, Play.Find<ShopController>().scrollContent.anchoredPosition.x, 1);
+		Play.Click("ShopController.FbLike");
+		Assert.Contains("OpenURL https://example.com/arena-game", Play.Log);
+		Assert.True(PreviewLabs.PlayerPrefs.GetBool("Hero_1", false));
+
+		Play.Do("drag -300");
+		string mauy = Play.Wait(1.3f);
+		Assert.Contains("HeroName: MAUY", mauy);
+		Assert.Contains("Price: 300", mauy);
+		Assert.Contains("BuyButton", mauy);
+		Assert.Contains("BlockPanel", Play.Click("ShopController.BuyCharacter"));
+		Assert.True(Play.Shown("Unlock_2(Clone)"));
+		Assert.Equal(100, GameData.totalCoinsAvailable);
+		Assert.Equal(2, PreviewLabs.PlayerPrefs.GetInt("HeroCnt", 0));
+		Assert.Contains("PlayButtonText: SELECT", Play.Wait(1.3f));
+		Assert.DoesNotContain("BlockPanel", Play.Screen);
+		Assert.Contains("PlayButtonText: PLAY", Play.Click("ShopController.PlayGame"));
+		Play.Click("ShopController.PlayGame");
+		Assert.Contains("HeroName: MAUY", Play.Wait(0.1f));
+		Assert.Equal(2, PreviewLabs.PlayerPrefs.GetInt("Pid", 0));
+
+		Play.Click("LevelMapManager.Shop");
+		Assert.Contains("HeroName: MAUY", Play.Wait(0.2f));
+		Assert.Contains("BoosterTabPanel", Play.Click("ShopController.BoosterTab"));
+		Assert.DoesNotContain("HeroTabPanel", Play.Screen);
+		Assert.Contains("FreezeCount: You have: 2", Play.Click("ShopController.BuyFreezePower"));
+		Assert.Equal(50, GameData.totalCoinsAvailable);
+		Play.Click("ShopController.Share");
+		Assert.Contains(Play.Log, l => l.StartsWith("OpenURL https://example.com/share?text=Check%20out%20the%20awesome%20powers"));
+		Assert.Contains("HeroTabPanel", Play.Click("ShopController.PlayerTab"));
+		Assert.Contains("CoinShopPanel", Play.Click("ShopController.MoreCoins"));
+		Assert.DoesNotContain("CoinShopPanel", Play.Click("ShopController.BackFromCoinShop"));
+		Play.Click("ShopController.HomePressed");
+		Assert.Contains("scene: LevelMap", Play.Wait(0.1f));
+	}
+
+	[Fact]
+	public void ShopVideo_Adds100CoinsCountedUpOnTheLabel()
+	{
+		string folder = Play.NewFolder();
+		Play.Saved(folder, "Coins\tint\t250");
+		Play.Start(folder: folder);
+		Play.Click("Main.Shop");
+		Play.Click("ShopController.MoreCoins");
+		string after = Play.Click("ShopController.BuyCoins 100");
+		Assert.Equal(350, GameData.totalCoinsAvailable);
+		Assert.Contains("TotalCoins: 350", after);
+		Assert.DoesNotContain("CoinShopPanel", after);
+		Assert.Equal(350, PreviewLabs.PlayerPrefs.GetInt("Coins", 0));
+	}
+
+	[Fact]
+	public void Purchases_InventoryAskedAtStart_UnpaidStoreCreditsNothing()
+	{
+		Play.Start();
+		Play.Wait(0.6f);
+		Assert.Contains("queryInventorySucceededEvent. total purchases: 0, total skus: 4", Play.Log);
+		Play.Click("Main.Shop");
+		Play.Click("ShopController.MoreCoins");
+		Play.Click("ShopController.BuyCoins 500");
+		Play.Click("ShopController.BuyCoins 5000");
+		Assert.Equal(0, GameData.totalCoinsAvailable);
+		Assert.Contains(Play.Log, l => l.StartsWith("purchaseFailedEvent"));
+		Play.Click("ShopController.HomePressed");
+		Play.Wait(0.1f);
+		Play.Click("Main.Settings");
+		Play.Click("SettingsPref.RestorePurchase");
+		Assert.DoesNotContain("Restore Purchase", Play.Log);
+		Assert.False(GameData.isNoads);
+	}
+
+	[Fact]
+	public void Achievements_PostedOnceWhenCrossed_AndReadBackAtStart()
+	{
+		string folder = Play.NewFolder();
+		Play.Saved(folder, "KOCnt\tint\t9");
+		Play.Start(folder: folder);
+		Play.Click("Main.Play");
+		Play.StartLevel(1);
+		Assert.True(Play.Fight(() => Play.Shown("WinPanel"), 120f));
+		Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_BUMPED_10 100", Social.reported);
+		Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_COINS_100 100", Social.reported);
+		Play.Click("GameController.ReplayGame");
+		Play.Click("GameController.PlayGame");
+		Play.Click("FightStartAnim.StartFight");
+		Play.Wait(1.5f);
+		Assert.True(Play.Fight(() => Play.Shown("WinPanel"), 120f));
+		Assert.Single(Social.reported, r => r.Contains("BUMPED_10"));
+		Assert.Single(Social.reported, r => r.Contains("COINS_100"));
+
+		Play.Start(folder: folder);
+		Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_BUMPED_10 100", Social.reported);
+		Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_COINS_100 100", Social.reported);
+	}
+
+	[Fact]
+	public void ArenaParts_WallsHideAndReturnOnRevive_EdgesSlow_EffectsGo_CameraEases_RotateSpins()
+	{
+		Play.Start();
+		Transform logo = EngineHost.Objects.Single(o => o.name == "Logo").transform;
+		float turned = logo.eulerAngles.y;
+		Play.Wait(0.5f);
+		Assert.Equal(turned + 50f, logo.eulerAngles.y, 0);
+
+		Play.Click("Main.Play");
+		Play.StartLevel(1);
+		Camera camera = Camera.main;
+		Assert.Equal(7f, camera.orthographicSize);
+		WallManager walls = Play.Find<WallManager>();
+		var blocks = walls.topBlocks.Concat(walls.bottomBlocks).Concat(walls.leftBlocks).Concat(walls.rightBlocks).ToList();
+		var places = blocks.Select(b => b.transform.position).ToList();
+		Assert.True(Play.FallOut(() => Play.Shown("RevivePanel")));
+		Assert.Contains(blocks, b => b.transform.position.y == -35f);
+		Play.Click("GameController.ReviveWithVedio");
+		Assert.Equal(places, blocks.Select(b => b.transform.position).ToList());
+		Assert.False(Heyzap.HZIncentivizedAd.IsAvailable());
+
+		GameObject enemy = Play.Enemies.First();
+		Play.Click("GameController.UseFreezePower");
+		enemy.transform.position = new Vector3(0f, 2.4f, 0f);
+		enemy.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 4f);
+		Play.Wait(0.1f);
+		Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.y < 2f);
+
+		GameObject effect = (GameObject)Object.Instantiate(Resources.Load("Prefabs/StarParticle"));
+		Play.Wait(1.6f);
+		Assert.True(effect == null);
+
+		Play.Click("GameController.CancelRevive");
+		Assert.True(Play.FallOut(() => Play.Shown("LosePanel")));
+		Play.Wait(0.2f);
+		Assert.Equal(10f, camera.orthographicSize);
+	}
+
+	[Fact]
+	public void LoadingScreen_BarFollowsProgressAndSpinnerTurns()
+	{
+		Play.Start();
+		Play.Click("Main.Endless");
+		Assert.Contains("FillBar[0%]", Play.Screen);
+		Assert.Contains("FillBar[30%]", Play.Wait(0.02f));
+		Assert.Contains(EngineHost.Drawn, d => d.StartsWith("texture Spinner") && d.EndsWith("turned 12 degrees"));
+		Assert.Contains("scene: L_1", Play.Wait(0.04f));
+	}
+
+	[Fact]
+	public void LogViewer_DrawsTheCollectedLog()
+	{
+		Play.Start();
+		Debug.Log("a message for the log viewer");
+		Assert.Contains("gui: a message for the log viewer", Play.Wait(0.02f));
+	}
+
+	[Fact]
+	public void WorldSize_OfTheCameraView()
+	{
+		Play.Start();
+		Play.Click("Main.Endless");
+		Play.Wait(0.1f);
+		Assert.Equal(20f, Utility.WorldHeight());
+		Assert.Equal(20f * 720f / 1280f, Utility.WorldWidth(), 3);
+	}
 }

@@ -87,12 +87,15 @@ public static class Play
 			GameObject hero = Hero;
 			Vector2 from = hero == null ? Vector2.zero : (Vector2)hero.transform.position;
 			GameObject enemy = Enemies.OrderBy(e => ((Vector2)e.transform.position - from).sqrMagnitude).FirstOrDefault();
-			if (hero != null && (point != null || enemy != null) && Aimed(hero, point != null ? point() : (Vector2)enemy.transform.position))
+			// Off the centre, the hero first goes back to it, so as not to push itself out.
+			Vector2 goal = point != null ? point() : from.magnitude > 2.2f ? Vector2.zero : enemy == null ? from : (Vector2)enemy.transform.position;
+			float hold = point == null && from.magnitude > 2.2f ? 0.2f : 0.35f;
+			if (hero != null && (point != null || enemy != null) && Aimed(hero, goal))
 			{
 				Do("press");
-				Wait(0.35f);
+				Wait(hold);
 				Do("release");
-				t += 0.35f;
+				t += hold;
 			}
 			else
 				EngineHost.Frame();

@@ -344,7 +344,7 @@ public static class Scenes
 		s.slectedTab = new Sprite { name = "TabSelected" };
 		s.unslectedTab = new Sprite { name = "TabUnselected" };
 		s.totalCoinText = Text("TotalCoins", root.transform);
-		s.totalCoinText.tag = "TotalCoin";
+		s.totalCoinText.gameObject.tag = "TotalCoin";
 		s.coinShop = Panel("CoinShopPanel", root.transform);
 		s.coinShop.tag = "CoinShop";
 		Text("Offer", s.coinShop.transform, "500 / 1000 / 5000 coins, or 100 for a video");

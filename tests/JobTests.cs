@@ -94,9 +94,7 @@ public class JobTests
 	[Fact]
 	public void LevelMap_HeroInfoConfirmationLineUpAndButtons()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "Pid\tint\t6");
-		Play.Start(folder: folder);
+		Play.StartWith("Pid\tint\t6");
 		string map = Play.Click("Main.Play");
 		Assert.Contains("HeroName: PANDY", map);
 		Assert.Contains("Spin2, Force2, Weight3", map);
@@ -162,9 +160,7 @@ public class JobTests
 	[Fact]
 	public void LevelRoundLost_ReviveWithCoinsThenSecondFallEndsRound()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "Coins\tint\t25");
-		Play.Start(folder: folder);
+		Play.StartWith("Coins\tint\t25");
 		Play.Click("Main.Play");
 		Play.StartLevel(1);
 		Assert.True(Play.FallOut(() => Play.Shown("RevivePanel")));
@@ -238,9 +234,7 @@ public class JobTests
 	[Fact]
 	public void Boosters_FreezeAndSuperPowerLast15Seconds_EmptyOpensPanelToBuy()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "Coins\tint\t60");
-		Play.Start(folder: folder);
+		Play.StartWith("Coins\tint\t60");
 		Play.Click("Main.Play");
 		Play.StartLevel(1);
 		Play.Click("GameController.UseFreezePower");
@@ -267,9 +261,7 @@ public class JobTests
 	[Fact]
 	public void RatingPrompt_AfterResults_ThreeStepDialogSendsAnswer()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "UniRate.EventCount\tint\t2");
-		Play.Start(folder: folder);
+		Play.StartWith("UniRate.EventCount\tint\t2");
 		Play.Click("Main.Play");
 		Play.StartLevel(1);
 		Assert.True(Play.Fight(() => Play.Shown("WinPanel"), 120f));
@@ -284,9 +276,7 @@ public class JobTests
 	[Fact]
 	public void Shop_CarouselLikeBuySelectPlayBoostersCoinShopTabsShareHome()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "Coins\tint\t400");
-		Play.Start(folder: folder);
+		Play.StartWith("Coins\tint\t400");
 		string shop = Play.Click("Main.Shop");
 		Assert.Contains("HeroName: BUMPY", shop);
 		Assert.Contains("PlayButtonText: PLAY", shop);
@@ -333,9 +323,7 @@ public class JobTests
 	[Fact]
 	public void ShopVideo_Adds100CoinsCountedUpOnTheLabel()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "Coins\tint\t250");
-		Play.Start(folder: folder);
+		Play.StartWith("Coins\tint\t250");
 		Play.Click("Main.Shop");
 		Play.Click("ShopController.MoreCoins");
 		string after = Play.Click("ShopController.BuyCoins 100");
@@ -368,9 +356,7 @@ public class JobTests
 	[Fact]
 	public void Achievements_PostedOnceWhenCrossed_AndReadBackAtStart()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "KOCnt\tint\t9");
-		Play.Start(folder: folder);
+		string folder = Play.StartWith("KOCnt\tint\t9");
 		Play.Click("Main.Play");
 		Play.StartLevel(1);
 		Assert.True(Play.Fight(() => Play.Shown("WinPanel"), 120f));

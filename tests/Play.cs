@@ -125,6 +125,13 @@ public static class Play
 		File.AppendAllLines(Path.Combine(folder, "playerprefs.txt"), lines);
 	}
 
+	public static string StartWith(params string[] saved)
+	{
+		string folder = NewFolder();
+		Saved(folder, saved);
+		return Start(folder: folder);
+	}
+
 	public static string NewFolder() { return Path.Combine(Path.GetTempPath(), "arena-test-" + Guid.NewGuid().ToString("N")); }
 
 	public static string Screen { get { return Host.Show(); } }

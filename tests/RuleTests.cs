@@ -105,9 +105,7 @@ public class RuleTests
 	[Fact]
 	public void Win_ComesAtTheExactKnockOutCount_WithAtMostFourEnemiesOnTheField()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "Freeze\tint\t20");
-		Play.Start(folder: folder);
+		Play.StartWith("Freeze\tint\t20");
 		Unlock(5);
 		Play.Click("Main.Play");
 		Play.Wait(1.2f);
@@ -150,9 +148,7 @@ public class RuleTests
 	[Fact]
 	public void Boosters_Cost50Coins_AndAnEmptyOneOpensThePanel()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "Coins\tint\t99", "SuperP\tint\t0");
-		Play.Start(folder: folder);
+		Play.StartWith("Coins\tint\t99", "SuperP\tint\t0");
 		Play.Click("Main.Play");
 		Play.StartLevel(1);
 		Assert.Contains("SuperPowerButton: +", Play.Screen);
@@ -172,9 +168,7 @@ public class RuleTests
 	[Fact]
 	public void Heroes_CostTheirPrice_AndHero1OpensOnlyByTheLike()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "Coins\tint\t299");
-		Play.Start(folder: folder);
+		Play.StartWith("Coins\tint\t299");
 		Play.Click("Main.Shop");
 		Play.Do("drag -300");
 		Play.Wait(0.5f);
@@ -222,9 +216,7 @@ public class RuleTests
 	[Fact]
 	public void TieredAchievements_HigherTierFirst_LowerOnTheNextRound_EachOnce()
 	{
-		string folder = Play.NewFolder();
-		Play.Saved(folder, "KOCnt\tint\t59");
-		Play.Start(folder: folder);
+		Play.StartWith("KOCnt\tint\t59");
 		Play.Click("Main.Play");
 		Play.StartLevel(1);
 		WinRound();

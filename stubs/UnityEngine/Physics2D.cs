@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Force }
 
 	public class Rigidbody2D : Component
 	{
@@ -19,10 +19,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
-			if (mode == ForceMode2D.Impulse)
-				velocity += force / mass;
-			else
-				this.force += force;
+			this.force += force;
 		}
 
 		internal void Integrate(float dt)

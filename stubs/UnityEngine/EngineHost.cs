@@ -44,7 +44,7 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed).ToList(); } }
 		public static string SceneName { get; private set; }
 		public static int SceneIndex { get; private set; }
-		public static float Time { get; private set; }
+		internal static float Time { get; private set; }
 		public static int SceneLoads { get; private set; }
 
 		// ---- Host hooks
@@ -162,7 +162,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs code that creates objects as a scene file holds them: fields set before Awake.</summary>
-		public static void Build(Action build)
+		static void Build(Action build)
 		{
 			building++;
 			try

@@ -144,6 +144,9 @@ public static class Host
 			}
 			screen.AppendLine();
 		}
+		var walls = active.Where(o => o.CompareTag(Constants.TAG_WALL)).ToList();
+		if (walls.Count > 0)
+			screen.AppendLine("walls: " + walls.Count(w => w.transform.position.y > -30f) + " of " + walls.Count + " blocks up");
 		foreach (string drawn in EngineHost.Drawn.Skip(Math.Max(0, EngineHost.Drawn.Count - 5)))
 			screen.AppendLine("  gui: " + drawn);
 		return screen.ToString();

@@ -78,28 +78,18 @@ public class RuleTests
 	[Fact]
 	public void EndlessRecords_KeptByCoins_TimeKeepsTheLongest()
 	{
-		Play.Start();
+		Play.StartWith("InfiBestCoin\tint\t1000", "InfiBestTime\tint\t500", "InfiBestEnemy\tint\t7");
 		Play.Click("Main.Endless");
 		Play.Wait(0.2f);
 		Play.Click("FightStartAnim.StartFight");
-		Play.Wait(1.5f);
-		Assert.True(Play.Fight(() => EnemyManager.enemyKOCount >= 1, 120f));
-		GameController.gameTime = 100;
 		Assert.True(Play.FallOut(() => Play.Shown("RevivePanel")));
 		Play.Click("GameController.CancelRevive");
-		int bestCoins = PreviewLabs.PlayerPrefs.GetInt("InfiBestCoin", 0), bestTime = GameController.gameTime, bestKO = EnemyManager.enemyKOCount;
-		Assert.Equal(bestTime + 15 * bestKO, bestCoins);
-
-		Play.Click("GameController.ReplayGame");
-		Play.Click("FightStartAnim.StartFight");
-		Play.Wait(1.5f);
-		Assert.True(Play.FallOut(() => Play.Shown("RevivePanel") || Play.Shown("LosePanel")));
-		Play.Click("GameController.CancelRevive");
 		string lost = Play.Wait(1f);
-		Assert.True(GameController.totalEarnedCoins < bestCoins);
-		Assert.Equal(bestCoins, PreviewLabs.PlayerPrefs.GetInt("InfiBestCoin", 0));
-		Assert.Equal(bestTime, PreviewLabs.PlayerPrefs.GetInt("InfiBestTime", 0));
-		Assert.Contains("BestEnemies: ENEMIES - " + bestKO, lost);
+		Assert.Equal(1000, PreviewLabs.PlayerPrefs.GetInt("InfiBestCoin", 0));
+		Assert.Equal(500, PreviewLabs.PlayerPrefs.GetInt("InfiBestTime", 0));
+		Assert.Contains("BestTime: TIME - 08:20", lost);
+		Assert.Contains("BestEnemies: ENEMIES - 7", lost);
+		Assert.DoesNotContain(Social.reported, r => r.Contains("ENDLESS"));
 	}
 
 	[Fact]

@@ -10,11 +10,11 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-	public static readonly string[] HeroNames = { "BUMPY", "DIPPY", "MAUY", "NINGY", "ZOMBY", "MOUSY", "PANDY", "QUEENY", "PRINCY", "KINGY" };
-	public static readonly int[] HeroPrices = { 0, 0, 300, 500, 800, 1000, 1500, 2000, 2500, 3000 };
+	static readonly string[] HeroNames = { "BUMPY", "DIPPY", "MAUY", "NINGY", "ZOMBY", "MOUSY", "PANDY", "QUEENY", "PRINCY", "KINGY" };
+	static readonly int[] HeroPrices = { 0, 0, 300, 500, 800, 1000, 1500, 2000, 2500, 3000 };
 	// Spin, force and weight levels (1 to 3) of each hero, as the map and the shop show them.
 	static readonly int[,] heroLevels = { { 1, 1, 1 }, { 2, 1, 2 }, { 1, 2, 1 }, { 3, 1, 1 }, { 1, 2, 2 }, { 2, 1, 1 }, { 2, 2, 3 }, { 2, 3, 1 }, { 3, 2, 3 }, { 3, 3, 3 } };
-	public const float ArenaHalf = 3.5f;
+	const float ArenaHalf = 3.5f;
 
 	public static void Register()
 	{
@@ -110,7 +110,7 @@ public static class Scenes
 
 	// ---- Prefabs
 
-	public static GameObject Hero(int id, Transform parent)
+	static GameObject Hero(int id, Transform parent)
 	{
 		GameObject go = Node("Player_" + id, parent, true, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(TrailRenderer), typeof(AudioSource));
 		go.tag = Constants.TAG_PLAYER;
@@ -137,7 +137,7 @@ public static class Scenes
 		return go;
 	}
 
-	public static GameObject Enemy(string name, float mass, float radius, Transform parent)
+	static GameObject Enemy(string name, float mass, float radius, Transform parent)
 	{
 		GameObject go = Node(name, parent, true, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(TrailRenderer), typeof(AudioSource));
 		go.tag = Constants.TAG_ENEMY;

@@ -132,7 +132,7 @@ public static class Play
 		return Start(folder: folder);
 	}
 
-	public static string NewFolder() { return Path.Combine(Path.GetTempPath(), "arena-test-" + Guid.NewGuid().ToString("N")); }
+	static string NewFolder() { return Path.Combine(Path.GetTempPath(), "arena-test-" + Guid.NewGuid().ToString("N")); }
 
 	public static string Screen { get { return Host.Show(); } }
 }

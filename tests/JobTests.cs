@@ -276,7 +276,7 @@ public class JobTests
 	[Fact]
 	public void Shop_CarouselLikeBuySelectPlayBoostersCoinShopTabsShareHome()
 	{
-		Play.StartWith("Coins\tint\t400");
+		string folder = Play.StartWith("Coins\tint\t400");
 		string shop = Play.Click("Main.Shop");
 		Assert.Contains("HeroName: BUMPY", shop);
 		Assert.Contains("PlayButtonText: PLAY", shop);
@@ -305,6 +305,8 @@ public class JobTests
 		Assert.Contains("HeroName: MAUY", Play.Wait(0.1f));
 		Assert.Equal(2, PreviewLabs.PlayerPrefs.GetInt("Pid", 0));
 
+		Play.Start(folder: folder);
+		Assert.Contains("Coins: 100", Play.Click("Main.Play"));
 		Play.Click("LevelMapManager.Shop");
 		Assert.Contains("HeroName: MAUY", Play.Wait(0.2f));
 		Assert.Contains("BoosterTabPanel", Play.Click("ShopController.BoosterTab"));

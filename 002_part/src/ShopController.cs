@@ -364,6 +364,7 @@ public class ShopController : MonoBehaviour {
 			PreviewLabs.PlayerPrefs.SetBool (heroName,true);
 			GameData.characterCount++;
 			PreviewLabs.PlayerPrefs.SetInt ("HeroCnt", GameData.characterCount);
+			PreviewLabs.PlayerPrefs.SetInt ("Coins", GameData.totalCoinsAvailable);
 			// Only an exact count fires each achievement, so each can trigger once per crossing.
 			if(GameData.characterCount == 5 && !Main.Instance.questChecker.ACHIV_UNLOCK_5){
 				PreviewLabs.PlayerPrefs.SetBool ("YOUR_ACHIEVEMENT_ID_UNLOCK_5", true);

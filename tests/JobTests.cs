@@ -212,8 +212,10 @@ public class JobTests
 		Play.Wait(5f);
 		Assert.Equal(clock, Play.Find<GameController>().gameTimeText.text);
 		Play.Click("GameController.ResumeGame");
-		Play.Wait(2.1f);
-		Assert.NotEqual(clock, Play.Find<GameController>().gameTimeText.text);
+		Play.Wait(4f);
+		// One second a second after resume: the tick stalled by the pause runs no second clock.
+		System.TimeSpan gained = System.TimeSpan.Parse("00:" + Play.Find<GameController>().gameTimeText.text) - System.TimeSpan.Parse("00:" + clock);
+		Assert.InRange(gained.TotalSeconds, 3, 4);
 
 		int loads = EngineHost.SceneLoads;
 		Assert.Contains("StartInfoPanel", Play.Click("GameController.ReplayGame"));

@@ -183,8 +183,9 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ticks once a second and reschedules itself only while in GamePlay, so pausing or any other
-	/// state ends the chain. Entering GamePlay starts a new one. Example: 125 s shows "02:05".
+	/// Ticks once a second and reschedules itself only while in GamePlay. A pause stalls the
+	/// pending tick rather than ending it, so entering GamePlay cancels it before starting a new
+	/// chain. Example: 125 s shows "02:05".
 	/// </summary>
 	void CurrentTime()
 	{
@@ -230,7 +231,8 @@ public class GameController : MonoBehaviour
 				pausePanel.gameObject.SetActive(false);
 				// Restores time after a pause or the shop, which set it to 0.
 				Time.timeScale = 1;
-				// Restarts the timer chain that CurrentTime ends when it leaves GamePlay.
+				// Replaces any pending tick with a new chain, so only one clock runs.
+				CancelInvoke("CurrentTime");
 				Invoke("CurrentTime", 1f);
 				break;
 

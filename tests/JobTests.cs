@@ -236,7 +236,7 @@ public class JobTests
 	[Fact]
 	public void Boosters_FreezeAndSuperPowerLast15Seconds_EmptyOpensPanelToBuy()
 	{
-		Play.StartWith("Coins\tint\t60");
+		Play.StartWith("Coins\tint\t60", "SuperP\tint\t2");
 		Play.Click("Main.Play");
 		Play.StartLevel(1);
 		Play.Click("GameController.UseFreezePower");
@@ -245,7 +245,14 @@ public class JobTests
 		Assert.Contains("FreezeButton: +", Play.Screen);
 		Play.Click("GameController.UseSuperPower");
 		Assert.Equal(120f, Play.Hero.GetComponent<Rigidbody2D>().mass);
-		Play.Wait(15.1f);
+		// A second use after a fall and revive lasts its own 15 s, not the first use's.
+		Assert.True(Play.FallOut(() => Play.Shown("RevivePanel")));
+		Assert.Equal(1.5f, Play.Hero.GetComponent<Rigidbody2D>().mass);
+		Play.Click("GameController.ReviveWithVedio");
+		Play.Click("GameController.UseSuperPower");
+		Play.Wait(14.8f);
+		Assert.Equal(120f, Play.Hero.GetComponent<Rigidbody2D>().mass);
+		Play.Wait(0.3f);
 		Assert.False(GameData.IsFreezePowerActive);
 		Assert.All(Play.Enemies, e => Assert.False(e.transform.FindChild("FreezeEffect").gameObject.activeSelf));
 		Assert.Equal(1.5f, Play.Hero.GetComponent<Rigidbody2D>().mass);

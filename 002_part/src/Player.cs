@@ -455,7 +455,7 @@ public class Player : MonoBehaviour
         _body.mass = 120f;
         forceFactor = 5000f;
 
-        StartCoroutine(MakeNormal());
+        StartCoroutine("MakeNormal");
     }
 
     IEnumerator MakeNormal()

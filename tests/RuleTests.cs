@@ -206,17 +206,20 @@ public class RuleTests
 	[Fact]
 	public void TieredAchievements_HigherTierFirst_LowerOnTheNextRound_EachOnce()
 	{
-		Play.StartWith("KOCnt\tint\t59");
+		Play.StartWith("KOCnt\tint\t59", "CoinLife\tint\t2950", "YOUR_ACHIEVEMENT_ID_COINS_100\tbool\tTrue",
+			"YOUR_ACHIEVEMENT_ID_COINS_500\tbool\tTrue", "YOUR_ACHIEVEMENT_ID_COINS_1K\tbool\tTrue");
 		Play.Click("Main.Play");
 		Play.StartLevel(1);
 		WinRound();
 		Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_BUMPED_50 100", Social.reported);
 		Assert.DoesNotContain("achievement YOUR_ACHIEVEMENT_ID_BUMPED_10 100", Social.reported);
+		Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_COINS_3K 100", Social.reported);
 		Replay();
 		WinRound();
 		Replay();
 		WinRound();
 		Assert.Single(Social.reported, r => r.Contains("BUMPED_50"));
 		Assert.Single(Social.reported, r => r.Contains("BUMPED_10"));
+		Assert.Single(Social.reported, r => r.Contains("COINS_3K"));
 	}
 }

@@ -516,7 +516,7 @@ public class GameController : MonoBehaviour
 			Main.Instance.questChecker.UpdateQuestStatus();
 			Main.Instance.PostAchievement("YOUR_ACHIEVEMENT_ID_COINS_10K");
 		}
-		if (GameData.coinsLifeTime >= 5000
+		if (GameData.coinsLifeTime >= 3000
 			&& !Main.Instance.questChecker.ACHIV_COINS_3K)
 		{
 			PreviewLabs.PlayerPrefs.SetBool("YOUR_ACHIEVEMENT_ID_COINS_3K", true);

@@ -222,7 +222,7 @@ public static class Scenes
 		main.menuMusic = new AudioClip { name = "MenuMusic" };
 		main.pageURL = "https://example.com/arena-game";
 		main.shareURL = "https://example.com/share?text=";
-		main.settingsPanel = Settings(root.transform).transform.parent.gameObject;
+		main.settingsPanel = Settings(null).transform.parent.gameObject;
 
 		GameObject menu = Panel("MenuPanel", null);
 		Text("Title", menu.transform, "ARENA");

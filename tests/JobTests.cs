@@ -69,6 +69,10 @@ public class JobTests
 		string folder = Play.Start();
 		Play.Click("Main.Settings");
 		Assert.Contains("SoundButton[SoundOff]", Play.Click("SettingsPref.SoundOnOff"));
+		Assert.False(Main.Instance.menuAudioSource.isPlaying);
+		Play.Click("SettingsPref.SoundOnOff");
+		Assert.True(Main.Instance.menuAudioSource.isPlaying);
+		Play.Click("SettingsPref.SoundOnOff");
 		Play.Click("SettingsPref.RateMe");
 		Play.Click("SettingsPref.FBLike");
 		Play.Click("SettingsPref.ShowAchievement");
@@ -85,7 +89,9 @@ public class JobTests
 		Assert.DoesNotContain("SettingsPanel", Play.Click("SettingsPref.BackFromSettings"));
 		Play.Click("Main.Settings");
 		Play.Click("SettingsPref.Help");
-		Assert.Contains("scene: Help", Play.Wait(0.1f));
+		string help = Play.Wait(0.1f);
+		Assert.Contains("scene: Help", help);
+		Assert.DoesNotContain("SettingsPanel", help);
 
 		Play.Start(folder: folder);
 		Assert.False(GameData.isSound);

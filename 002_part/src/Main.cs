@@ -26,6 +26,8 @@ public class Main : MonoBehaviour
 		// MainMenu is loaded again from other scenes; only the first Main is kept.
 		if (Instance != null)
 		{
+			// The kept Main opens the settings panel of the menu that is shown.
+			Instance.settingsPanel = settingsPanel;
 			Destroy(gameObject);
 			return;
 		}
@@ -44,6 +46,18 @@ public class Main : MonoBehaviour
 		GameData.isTutorialDone = PlayerPrefs.GetBool(Constants.TUTORIAL, false);
 		GameData.isSound = PlayerPrefs.GetBool(Constants.SOUND, true);
 		GameData.isNoads = PlayerPrefs.GetBool(Constants.NO_ADS, false);
+	}
+
+	void OnEnable()
+	{
+		if (Instance == this)
+			GameEventManager.SoundOnOff += HandleSoundOnOff;
+	}
+
+	void OnDisable()
+	{
+		if (Instance == this)
+			GameEventManager.SoundOnOff -= HandleSoundOnOff;
 	}
 
 	void Start()
@@ -85,6 +99,14 @@ public class Main : MonoBehaviour
 	public void StopMenuBGMusic()
 	{
 		menuAudioSource.Stop();
+	}
+
+	void HandleSoundOnOff()
+	{
+		if (GameData.isSound)
+			PlayMenuBGMusic();
+		else
+			StopMenuBGMusic();
 	}
 
 	#region Menu buttons

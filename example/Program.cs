@@ -147,6 +147,9 @@ public static class Host
 		var walls = active.Where(o => o.CompareTag(Constants.TAG_WALL)).ToList();
 		if (walls.Count > 0)
 			screen.AppendLine("walls: " + walls.Count(w => w.transform.position.y > -30f) + " of " + walls.Count + " blocks up");
+		var playing = active.Select(o => o.GetComponent<AudioSource>()).Where(a => a != null && a.isPlaying && a.clip != null).ToList();
+		if (playing.Count > 0)
+			screen.AppendLine("playing: " + string.Join(", ", playing.Select(a => a.clip.name)));
 		foreach (string drawn in EngineHost.Drawn.Skip(Math.Max(0, EngineHost.Drawn.Count - 5)))
 			screen.AppendLine("  gui: " + drawn);
 		return screen.ToString();

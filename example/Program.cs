@@ -58,11 +58,11 @@ public static class Host
 				EngineHost.Frame();
 				break;
 			case "press":
-				EngineHost.PointerDown(false);
+				EngineHost.PointerDown();
 				EngineHost.Frame();
 				break;
 			case "release":
-				EngineHost.PointerUp(false);
+				EngineHost.PointerUp();
 				EngineHost.Frame();
 				break;
 			case "wait":

@@ -75,8 +75,8 @@ namespace UnityEngine
 			Input.Clear();
 		}
 
-		public static void PointerDown(bool overUI) { Input.Press(true, overUI); }
-		public static void PointerUp(bool overUI) { Input.Press(false, overUI); }
+		public static void PointerDown() { Input.Press(true); }
+		public static void PointerUp() { Input.Press(false); }
 
 		/// <summary>Builds scene 0 at once, as the player starts the build's first scene.</summary>
 		public static void Start()

@@ -52,13 +52,11 @@ namespace UnityEngine
 	public struct ContactPoint2D
 	{
 		public Vector2 point;
-		public Vector2 normal;
 	}
 
 	public class Collision2D
 	{
 		public GameObject gameObject;
-		public Collider2D collider;
 		public ContactPoint2D[] contacts;
 	}
 
@@ -106,8 +104,8 @@ namespace UnityEngine
 					nowTouching.Add(pair);
 					if (!touching.Contains(pair))
 					{
-						messages.Add(() => Collide(a, b, point, normal));
-						messages.Add(() => Collide(b, a, point, -normal));
+						messages.Add(() => Collide(a, b, point));
+						messages.Add(() => Collide(b, a, point));
 					}
 				}
 			}
@@ -130,11 +128,11 @@ namespace UnityEngine
 			trigger.gameObject.SendMessage(message, body, SendMessageOptions.DontRequireReceiver);
 		}
 
-		static void Collide(Collider2D self, Collider2D other, Vector2 point, Vector2 normal)
+		static void Collide(Collider2D self, Collider2D other, Vector2 point)
 		{
 			if (!Live(self) || !Live(other))
 				return;
-			var collision = new Collision2D { gameObject = other.gameObject, collider = other, contacts = new[] { new ContactPoint2D { point = point, normal = normal } } };
+			var collision = new Collision2D { gameObject = other.gameObject, contacts = new[] { new ContactPoint2D { point = point } } };
 			self.gameObject.SendMessage("OnCollisionEnter2D", collision, SendMessageOptions.DontRequireReceiver);
 		}
 

@@ -56,17 +56,14 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static bool pendingDown, pendingUp, down, up, overUI;
+		static bool pendingDown, pendingUp, down, up;
 
-		internal static bool PointerOverUI { get { return overUI; } }
-
-		internal static void Press(bool press, bool isOverUI)
+		internal static void Press(bool press)
 		{
 			if (press)
 				pendingDown = true;
 			else
 				pendingUp = true;
-			overUI = isOverUI;
 		}
 
 		internal static void BeginFrame()
@@ -76,7 +73,7 @@ namespace UnityEngine
 			pendingDown = pendingUp = false;
 		}
 
-		internal static void Clear() { pendingDown = pendingUp = down = up = overUI = false; }
+		internal static void Clear() { pendingDown = pendingUp = down = up = false; }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }

@@ -24,8 +24,8 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; } = new EventSystem();
 
-		/// <summary>Whether the host's last press or release was over UI.</summary>
-		public bool IsPointerOverGameObject(int pointerId) { return Input.PointerOverUI; }
+		/// <summary>The host's presses are on the arena; its UI taps go through the buttons.</summary>
+		public bool IsPointerOverGameObject(int pointerId) { return false; }
 	}
 }
 

@@ -193,9 +193,12 @@ public class JobTests
 		Play.Click("FightStartAnim.StartFight");
 		Play.Wait(1.5f);
 		Assert.True(Play.Fight(() => EnemyManager.enemyKOCount >= 1, 120f));
+		Play.Wait(2.5f);
 		Assert.True(Play.FallOut(() => Play.Shown("RevivePanel") || Play.Shown("LosePanel")));
 		Play.Click("GameController.CancelRevive");
 		string lost = Play.Wait(1f);
+		// Enemies spawned after the opening wave go with the round too.
+		Assert.Empty(Play.Enemies);
 		int ko = EnemyManager.enemyKOCount;
 		Assert.Contains("Level: GAME OVER", lost);
 		Assert.Contains("Enemies: ENEMIES - " + ko, lost);

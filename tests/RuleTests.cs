@@ -76,7 +76,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void EndlessRecords_KeptByCoins_TimeKeepsTheLongest()
+	public void EndlessRecords_KeptByCoins_WithTheirTimeAndKnockOuts()
 	{
 		Play.StartWith("InfiBestCoin\tint\t1000", "InfiBestTime\tint\t500", "InfiBestEnemy\tint\t7");
 		Play.Click("Main.Endless");

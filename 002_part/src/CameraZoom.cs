@@ -51,6 +51,7 @@ public class CameraZoom : MonoBehaviour
 	void GameStarted()
 	{
 		gameStarted = true;
+		gameOver = false;
 	}
 
     void GameOver()

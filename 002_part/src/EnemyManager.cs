@@ -278,6 +278,7 @@ public class EnemyManager : MonoBehaviour
 								break;
 						}
 						go.transform.parent = this.transform;
+						allEnemies.Add(go);
 						
 						activeEnemies.Add(go);
 						totalEnemyCreated++;

@@ -253,8 +253,8 @@ public class GameController : MonoBehaviour
 				break;
 
 			case GameState.GameReviveMenu:
-				// The handler runs while the state is already GameReviveMenu, so its own
-				// SetState(GameReviveMenu) changes nothing.
+				// The handler runs again while the state is already GameReviveMenu, and returns at
+				// once.
 				GameEventManager.TriggerWaitForRevive();
 				hudPanel.gameObject.SetActive(false);
 				revivePanel.gameObject.SetActive(true);
@@ -446,7 +446,7 @@ public class GameController : MonoBehaviour
 					}
 					else
 					{
-						PreviewLabs.PlayerPrefs.SetInt("InfiBestTime", Mathf.Max(bestTimeForEndless, gameTime));
+						PreviewLabs.PlayerPrefs.SetInt("InfiBestTime", bestTimeForEndless);
 					}
 					mostEnemyForEndless = PreviewLabs.PlayerPrefs.GetInt("InfiBestEnemy", 0);
 				}
@@ -762,8 +762,8 @@ public class GameController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Dialog steps: 1 is the first question, 2 follows a yes, 3 follows a no. A second answer
-	/// sends the result to UniRate and closes the panel.
+	/// Dialog steps: 1 is the first question, 2 follows a yes, 3 follows a no. A yes on step 2, or
+	/// either answer on step 3, sends the result to UniRate and closes the panel.
 	/// </summary>
 	public void RatingNo()
 	{
@@ -868,6 +868,8 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	void HandleWaitForRevive()
 	{
+		if (m_eCurrentState == GameState.GameReviveMenu)
+			return;
 		if (GameData.totalCoinsAvailable >= 10 || HZIncentivizedAd.IsAvailable())
 		{
 			if (GameData.isSound)

@@ -232,7 +232,7 @@ public class Player : MonoBehaviour
                 break;
 
             case PlayerState.Move:
-                if (Input.GetMouseButtonUp(0) && EventSystem.current.IsPointerOverGameObject(0) == false)
+                if (Input.GetMouseButtonUp(0))
                 {
                     SetState(PlayerState.Idle);
                 }

@@ -1,44 +1,33 @@
-using System;
+using UnityEngine;
 
-[Serializable]
-public class LoadingSpinner : UnityEngine.MonoBehaviour
+public class LoadingSpinner : MonoBehaviour
 {
-	public LoadingSpinner() : base()
-	{
-		this.size = 70;
-		this.rotSpeed = 300;
-	}
-
-	public virtual void Update()
+	public void Update()
 	{
 		// Degrees per second, scaled by frame time. At 300 and 0.02 s this gives 6 degrees per
 		// frame.
-		if (this.loading)
-			this.rotAngle = this.rotAngle + this.rotSpeed * UnityEngine.Time.deltaTime;
+		if (loading)
+			rotAngle += rotSpeed * Time.deltaTime;
 	}
 
-	public virtual void OnGUI()
+	public void OnGUI()
 	{
-		if (this.loading)
+		if (loading)
 		{
-			UnityEngine.Vector2 pivot = new UnityEngine.Vector2((float)(UnityEngine.Screen.width / 2), (float)(UnityEngine.Screen.height / 2));
+			Vector2 pivot = new Vector2(Screen.width / 2, Screen.height / 2);
 			// Modulo keeps the applied angle below 360, though rotAngle itself keeps growing.
-			UnityEngine.GUIUtility.RotateAroundPivot(this.rotAngle % 360, pivot);
-			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((UnityEngine.Screen.width - this.size) / 2, (UnityEngine.Screen.height - this.size) / 2, this.size, this.size), this.loadingTexture);
+			GUIUtility.RotateAroundPivot(rotAngle % 360, pivot);
+			GUI.DrawTexture(new Rect((Screen.width - size) / 2, (Screen.height - size) / 2, size, size), loadingTexture);
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 
 	public bool loading;
 
-	public UnityEngine.Texture loadingTexture;
+	public Texture loadingTexture;
 
-	public float size;
+	public float size = 70;
 
 	float rotAngle;
 
-	public float rotSpeed;
-} //class LoadingSpinner
+	public float rotSpeed = 300;
+}

@@ -154,10 +154,9 @@ public class ShopController : MonoBehaviour {
 	void GetPurchaseStatus() {
 		fadedColor = new Color (50.0f / 255.0f, 50f / 255.0f, 50f / 255.0f, 200 / 255.0f);
 		highLightColor =new Color (1,1,1,1);
-		string heroName = "Hero_";
 		for (int i = 0; i < characters.Length; i++) {
 			bool purchaseStatus = false;
-			heroName = "Hero_" + i;
+			string heroName = "Hero_" + i;
 			if (i == 0) {
 				purchaseStatus = true;
 			}else{
@@ -350,7 +349,7 @@ public class ShopController : MonoBehaviour {
 				shopAD.Play();
 			}
 			blockPanel.SetActive(true);
-			GameObject eff = Instantiate(Resources.Load("Prefabs/Effects/Unlock_"+currentSelectedChar)) as GameObject;
+			Instantiate(Resources.Load("Prefabs/Effects/Unlock_"+currentSelectedChar));
 			playBtn.gameObject.SetActive (true);
 			lockBtn.gameObject.SetActive (false);
 			fbLikeBtn.gameObject.SetActive (false);
@@ -400,7 +399,7 @@ public class ShopController : MonoBehaviour {
 				shopAD.Play();
 			}
 			blockPanel.SetActive(true);
-			GameObject eff = Instantiate(Resources.Load("Prefabs/Effects/Unlock_"+currentSelectedChar)) as GameObject;
+			Instantiate(Resources.Load("Prefabs/Effects/Unlock_"+currentSelectedChar));
 			characters [currentSelectedChar].gameObject.SetActive (false);
 			Invoke ("ShowActive", 1.25f);
 			Main.Instance.PlayButtonSound();

@@ -7,15 +7,10 @@ public class Utility : MonoBehaviour {
 	/// height 10 and width 16.
 	/// </summary>
 	public static float WorldWidth() {
-		float height = 2f * Camera.main.orthographicSize;
-		float width = height * Camera.main.aspect;
-
-		return width;
+		return 2f * Camera.main.orthographicSize * Camera.main.aspect;
 	}
 
 	public static float WorldHeight() {
-		float height = 2f * Camera.main.orthographicSize;
-		
-		return height;
+		return 2f * Camera.main.orthographicSize;
 	}
 }

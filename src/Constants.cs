@@ -77,7 +77,7 @@ public class Constants
     public const float ENEMY_DELAY = 2f; 
     // Maximum number of enemies on screen
     public const int MAX_ENEMY_COUNT = 4; 
-    // Super power time
+    // Freeze and super power time
     public const float POWER_TIME = 15f;
     // Freeze power up cost
     public const int PRICE_FREEZE_POWER = 50;

@@ -137,7 +137,7 @@ public class EnemyManager : MonoBehaviour
 				
 				else
 				{
-					for(int i = 1; i <= 4; ++i)
+					for(int i = 1; i <= Constants.MAX_ENEMY_COUNT; ++i)
 					{
 						// Random.Range with int arguments excludes the maximum, so ran is 1, 2 or
 						// 3.
@@ -183,14 +183,14 @@ public class EnemyManager : MonoBehaviour
 			void InitialEnemy()
 			{
 				int number_ = 0;
-				if(enemyToBeCreated <= 4)
+				if(enemyToBeCreated <= Constants.MAX_ENEMY_COUNT)
 				{
 					number_ = enemyToBeCreated;
 				}
 				
 				else
 				{
-					number_ = 4;
+					number_ = Constants.MAX_ENEMY_COUNT;
 				}
 				
 				for(int i =0; i < number_;++i)
@@ -203,7 +203,7 @@ public class EnemyManager : MonoBehaviour
 				
 				// Both loops start after the first wave has been placed, and HandleWaitForRevive
 				// cancels them by these method names.
-				Invoke("InsertEnemy",2f);
+				Invoke("InsertEnemy",Constants.ENEMY_DELAY);
 				InvokeRepeating("MoveEnemy",2.0f,2.5f);
 			}
 			
@@ -215,24 +215,24 @@ public class EnemyManager : MonoBehaviour
 			{
 				if(totalEnemyCreated >= enemyToBeCreated)
 				{
-					Invoke("InsertEnemy",2);
+					Invoke("InsertEnemy",Constants.ENEMY_DELAY);
 					return;
 				}
 				
-				if(activeEnemies.Count < 4)
+				if(activeEnemies.Count < Constants.MAX_ENEMY_COUNT)
 				{
 					CreateAnEnemy();
 					
 				}
 				
-				Invoke("InsertEnemy",2);
+				Invoke("InsertEnemy",Constants.ENEMY_DELAY);
 				}
 				
 				
 				void CreateAnEnemy()
 				{
 					// Keeps the field capped at four active enemies.
-					if(activeEnemies.Count >= 4)
+					if(activeEnemies.Count >= Constants.MAX_ENEMY_COUNT)
 					{
 						return;
 					}
@@ -392,7 +392,7 @@ public class EnemyManager : MonoBehaviour
 				yield return new WaitForSeconds(1.5f);
 				isWaitForRevive  = false;
 				InvokeRepeating("MoveEnemy",1.0f,2.50f);
-				Invoke("InsertEnemy",2.0f);
+				Invoke("InsertEnemy",Constants.ENEMY_DELAY);
 			}
 			
 			void GameOver()

@@ -696,7 +696,7 @@ public class GameController : MonoBehaviour
 
 	IEnumerator Unfreeze()
 	{
-		yield return new WaitForSeconds(15f);
+		yield return new WaitForSeconds(Constants.POWER_TIME);
 		GameData.IsFreezePowerActive = false;
 		GameEventManager.TriggerFreezePowerOver();
 	}
@@ -713,10 +713,10 @@ public class GameController : MonoBehaviour
 	public void BuyFreezePower()
 	{
 		Main.Instance.PlayButtonSound();
-		if (GameData.totalCoinsAvailable >= 50)
+		if (GameData.totalCoinsAvailable >= Constants.PRICE_FREEZE_POWER)
 		{
 			GameData.totalFreezePower++;
-			GameData.totalCoinsAvailable -= 50;
+			GameData.totalCoinsAvailable -= Constants.PRICE_FREEZE_POWER;
 
 			freezeCountShop.text = "You have: " + GameData.totalFreezePower;
 			freezePowerCount.text = "" + GameData.totalFreezePower;
@@ -731,10 +731,10 @@ public class GameController : MonoBehaviour
 	public void BuyForcePower()
 	{
 		Main.Instance.PlayButtonSound();
-		if (GameData.totalCoinsAvailable >= 50)
+		if (GameData.totalCoinsAvailable >= Constants.PRICE_FORCE_POWER)
 		{
 			GameData.totalSuperPower++;
-			GameData.totalCoinsAvailable -= 50;
+			GameData.totalCoinsAvailable -= Constants.PRICE_FORCE_POWER;
 
 			forceCountShop.text = "You have: " + GameData.totalSuperPower;
 			superPowerCount.text = "" + GameData.totalSuperPower;

@@ -461,7 +461,7 @@ public class Player : MonoBehaviour
     IEnumerator MakeNormal()
     {
         // After 15 seconds the chosen power levels are restored by re-running SetPlayerPowers.
-        yield return new WaitForSeconds(15);
+        yield return new WaitForSeconds(Constants.POWER_TIME);
         GameData.ISSuperPowerActive = false;
         superPowerEffect.SetActive(false);
         SetPlayerPowers();

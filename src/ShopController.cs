@@ -524,9 +524,9 @@ public class ShopController : MonoBehaviour {
 	public void BuyFreezePower(){
 		Main.Instance.PlayButtonSound();
 		// Each booster costs 50 coins. The coins and booster count are saved together.
-		if (GameData.totalCoinsAvailable >= 50) {
+		if (GameData.totalCoinsAvailable >= Constants.PRICE_FREEZE_POWER) {
 			GameData.totalFreezePower++;
-			GameData.totalCoinsAvailable -= 50;
+			GameData.totalCoinsAvailable -= Constants.PRICE_FREEZE_POWER;
 			freezeCount.text = "You have: " + GameData.totalFreezePower;
 			totalCoinText.text = "" + GameData.totalCoinsAvailable;
 			PreviewLabs.PlayerPrefs.SetInt ("Coins", GameData.totalCoinsAvailable);
@@ -537,9 +537,9 @@ public class ShopController : MonoBehaviour {
 
 	public void BuyForcePower(){
 		Main.Instance.PlayButtonSound();
-		if (GameData.totalCoinsAvailable >= 50) {
+		if (GameData.totalCoinsAvailable >= Constants.PRICE_FORCE_POWER) {
 			GameData.totalSuperPower++;
-			GameData.totalCoinsAvailable -= 50;
+			GameData.totalCoinsAvailable -= Constants.PRICE_FORCE_POWER;
 			forceCount.text = "You have: " + GameData.totalSuperPower;
 			totalCoinText.text = "" + GameData.totalCoinsAvailable;
 			PreviewLabs.PlayerPrefs.SetInt ("Coins", GameData.totalCoinsAvailable);
@@ -563,7 +563,7 @@ public class ShopController : MonoBehaviour {
 		// Credits all 100 coins at once, but the label restarts from the old balance for the
 		// count-up.
 		balanceCoins = GameData.totalCoinsAvailable;
-		GameData.totalCoinsAvailable += 100;
+		GameData.totalCoinsAvailable += Constants.REWARD_COINS;
 		PreviewLabs.PlayerPrefs.SetInt ("Coins", GameData.totalCoinsAvailable);
 		PreviewLabs.PlayerPrefs.Flush ();
 		if (coinEffect != null) {

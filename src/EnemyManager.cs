@@ -87,7 +87,7 @@ public class EnemyManager : MonoBehaviour
 			
 			
 			/// <summary>
-			/// In competitive mode this pools every enemy of the level up front, inactive, ordered
+			/// In Level mode this pools every enemy of the level up front, inactive, ordered
 			/// small then mid then large; CreateAnEnemy depends on that order through
 			/// totalEnemyCreated. Endless mode pools only four for the opening wave.
 			/// </summary>
@@ -182,18 +182,18 @@ public class EnemyManager : MonoBehaviour
 			/// </summary>
 			void InitialEnemy()
 			{
-				int number_ = 0;
+				int firstWaveCount = 0;
 				if(enemyToBeCreated <= Constants.MAX_ENEMY_COUNT)
 				{
-					number_ = enemyToBeCreated;
+					firstWaveCount = enemyToBeCreated;
 				}
 				
 				else
 				{
-					number_ = Constants.MAX_ENEMY_COUNT;
+					firstWaveCount = Constants.MAX_ENEMY_COUNT;
 				}
 				
-				for(int i =0; i < number_;++i)
+				for(int i =0; i < firstWaveCount;++i)
 				{
 					allEnemies[i].transform.position = positionsPresets[i];
 					allEnemies[i].SetActive(true);

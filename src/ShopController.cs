@@ -63,7 +63,7 @@ public class ShopController : MonoBehaviour {
 	private int _spinLevel = 0;
 	private int _powerLevel = 0;
 	private int _weightLevel = 0;
-	private AudioSource shopAD;
+	private AudioSource shopAS;
 	static Heyzap.HZIncentivizedAd.AdDisplayListener lm;
 	/// <summary>
 	/// Runs from the ad SDK's callback. It only sets a static flag and raises an event, so the
@@ -111,7 +111,7 @@ public class ShopController : MonoBehaviour {
 	void Start () {
 		// Owned-character count, used below to fire the 5 and 9 unlock achievements.
 		GameData.characterCount = PreviewLabs.PlayerPrefs.GetInt ("HeroCnt", 0);
-		shopAD = gameObject.transform.GetComponent<AudioSource> ();
+		shopAS = gameObject.transform.GetComponent<AudioSource> ();
 		activeTabColor = new Color (83.0f / 255.0f, 168.0f / 255.0f, 49.0f / 255.0f);
 		disabledTabColor = new Color (107.0f / 255.0f, 213.0f / 255.0f, 66 / 255.0f);
 		freezeCount.text = "You have: " + GameData.totalFreezePower;
@@ -345,8 +345,8 @@ public class ShopController : MonoBehaviour {
 		if (!isUnlocked && currentSelectedChar>1 && GameData.totalCoinsAvailable >= prices [currentSelectedChar])
 		{
 			Main.Instance.PlayButtonSound();
-			if (shopAD != null && GameData.isSound) {
-				shopAD.Play();
+			if (shopAS != null && GameData.isSound) {
+				shopAS.Play();
 			}
 			blockPanel.SetActive(true);
 			Instantiate(Resources.Load("Prefabs/Effects/Unlock_"+currentSelectedChar));
@@ -395,8 +395,8 @@ public class ShopController : MonoBehaviour {
 		string heroName = "Hero_" + currentSelectedChar;
 		bool isUnlocked = PreviewLabs.PlayerPrefs.GetBool (heroName,false);
 		if(!isUnlocked){
-			if (shopAD != null && GameData.isSound) {
-				shopAD.Play();
+			if (shopAS != null && GameData.isSound) {
+				shopAS.Play();
 			}
 			blockPanel.SetActive(true);
 			Instantiate(Resources.Load("Prefabs/Effects/Unlock_"+currentSelectedChar));

@@ -2,8 +2,8 @@ using UnityEngine;
 using TMPro;
 
 /// <summary>
-/// Lose screen: shows the failed level and its best time in Levels mode, or the run summary and
-/// endless records in any other mode.
+/// Lose screen: shows the failed level and its best time in Level mode, or the run summary and
+/// endless records in Endless mode.
 /// </summary>
 public class LosePanel : MonoBehaviour
 {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using TMPro;
 
 /// <summary>
-/// Fills the level-complete labels once, when the panel starts; outside classic mode every label
+/// Fills the level-complete labels once, when the panel starts; outside Level mode every label
 /// keeps its scene value.
 /// </summary>
 public class WinPanel : MonoBehaviour {

@@ -99,7 +99,7 @@ public class EnemyManager : MonoBehaviour
 				}
 				
 				totalEnemyCreated = 0;
-				Vector2 pos = new Vector3(10,5);
+				Vector2 pos = new Vector2(10,5);
 				if(GameData._gameMode == GameMode.Level)
 				{
 					// With 2 small, 1 mid, 1 large, i = 1..2 loads small, i = 3 mid, i = 4 large.

@@ -713,10 +713,10 @@ public class GameController : MonoBehaviour
 	public void BuyFreezePower()
 	{
 		Main.Instance.PlayButtonSound();
-		if (GameData.totalCoinsAvailable >= Constants.PRICE_FREEZE_POWER)
+		if (GameData.totalCoinsAvailable >= 50)
 		{
 			GameData.totalFreezePower++;
-			GameData.totalCoinsAvailable -= Constants.PRICE_FREEZE_POWER;
+			GameData.totalCoinsAvailable -= 50;
 
 			freezeCountShop.text = "You have: " + GameData.totalFreezePower;
 			freezePowerCount.text = "" + GameData.totalFreezePower;
@@ -731,10 +731,10 @@ public class GameController : MonoBehaviour
 	public void BuyForcePower()
 	{
 		Main.Instance.PlayButtonSound();
-		if (GameData.totalCoinsAvailable >= Constants.PRICE_FORCE_POWER)
+		if (GameData.totalCoinsAvailable >= 50)
 		{
 			GameData.totalSuperPower++;
-			GameData.totalCoinsAvailable -= Constants.PRICE_FORCE_POWER;
+			GameData.totalCoinsAvailable -= 50;
 
 			forceCountShop.text = "You have: " + GameData.totalSuperPower;
 			superPowerCount.text = "" + GameData.totalSuperPower;

@@ -524,9 +524,9 @@ public class ShopController : MonoBehaviour {
 	public void BuyFreezePower(){
 		Main.Instance.PlayButtonSound();
 		// Each booster costs 50 coins. The coins and booster count are saved together.
-		if (GameData.totalCoinsAvailable >= Constants.PRICE_FREEZE_POWER) {
+		if (GameData.totalCoinsAvailable >= 50) {
 			GameData.totalFreezePower++;
-			GameData.totalCoinsAvailable -= Constants.PRICE_FREEZE_POWER;
+			GameData.totalCoinsAvailable -= 50;
 			freezeCount.text = "You have: " + GameData.totalFreezePower;
 			totalCoinText.text = "" + GameData.totalCoinsAvailable;
 			PreviewLabs.PlayerPrefs.SetInt ("Coins", GameData.totalCoinsAvailable);
@@ -537,9 +537,9 @@ public class ShopController : MonoBehaviour {
 
 	public void BuyForcePower(){
 		Main.Instance.PlayButtonSound();
-		if (GameData.totalCoinsAvailable >= Constants.PRICE_FORCE_POWER) {
+		if (GameData.totalCoinsAvailable >= 50) {
 			GameData.totalSuperPower++;
-			GameData.totalCoinsAvailable -= Constants.PRICE_FORCE_POWER;
+			GameData.totalCoinsAvailable -= 50;
 			forceCount.text = "You have: " + GameData.totalSuperPower;
 			totalCoinText.text = "" + GameData.totalCoinsAvailable;
 			PreviewLabs.PlayerPrefs.SetInt ("Coins", GameData.totalCoinsAvailable);
